@@ -1,0 +1,108 @@
+using UnityEngine;
+using Xunit;
+
+public class ClockTests : SceneTest
+{
+    [Fact]
+    public void MinuteHandLeadsAndHourHandTurnsATwelfth()
+    {
+        Run("down 200 290", "move 300 200", "frames 20", "up");
+
+        Assert.Equal(270, Angle("Minute"), 2);
+        Assert.Equal(352.5, Angle("Hour"), 2);
+        Assert.Equal(-90, MoveHandsOnMouseDown.TOTAL_ROTATION);
+    }
+
+    [Fact]
+    public void MinuteHandCrossingTwelveAddsOrTakesALap()
+    {
+        Run("down 200 290", "move 300 200", "move 200 100", "move 100 200", "move 200 300", "frames 80");
+
+        Assert.Equal(-1, MoveHandsOnMouseDown.fullRotations);
+        Assert.Equal(-360, MoveHandsOnMouseDown.TOTAL_ROTATION);
+        Assert.Equal(330, Angle("Hour"), 2);
+
+        Run("move 100 200", "up");
+
+        Assert.Equal(0, MoveHandsOnMouseDown.fullRotations);
+        Assert.Equal(-270, MoveHandsOnMouseDown.TOTAL_ROTATION);
+    }
+
+    [Fact]
+    public void HourHandLeadsAndEachHourCountsALap()
+    {
+        Run("down 200 250", "move 300 200", "frames 20");
+
+        Assert.Equal(270, Angle("Hour"), 2);
+        Assert.Equal(0, Angle("Minute"), 2);
+        Assert.Equal(-1080, MoveHandsOnMouseDown.TOTAL_ROTATION);
+
+        Run("move 200 300", "frames 20");
+
+        Assert.Equal(0, MoveHandsOnMouseDown.TOTAL_ROTATION);
+
+        Run("move 150 287", "frames 10", "up");
+
+        Assert.Equal(30, Angle("Hour"), 2);
+        Assert.Equal(360, MoveHandsOnMouseDown.TOTAL_ROTATION);
+    }
+
+    [Fact]
+    public void SkyTurnsWithTheDayAndTheSunAndMoonFollow()
+    {
+        Run("down 200 250");
+
+        Assert.Equal(MoveHandsOnMouseDown.pos1, Height("Sun"), 2);
+        Assert.Equal(-MoveHandsOnMouseDown.pos1, Height("Moon"), 2);
+
+        Run("move 300 200", "frames 20", "move 200 100", "frames 60");
+
+        Assert.Equal(-2160, MoveHandsOnMouseDown.TOTAL_ROTATION);
+        Assert.Equal(90, Angle("BackgroundProzor"), 2);
+        Assert.Equal(0, Height("Sun"), 1);
+        Assert.Equal(0, Height("Moon"), 1);
+
+        Run("move 100 200", "frames 20", "move 200 300", "frames 60", "up");
+
+        Assert.Equal(-4320, MoveHandsOnMouseDown.TOTAL_ROTATION);
+        Assert.Equal(180, Angle("BackgroundProzor"), 2);
+        Assert.Equal(-MoveHandsOnMouseDown.pos1, Height("Sun"), 1);
+        Assert.Equal(MoveHandsOnMouseDown.pos1, Height("Moon"), 1);
+    }
+
+    [Fact]
+    public void TickPlaysWhileTheDraggedPointerMovesOnly()
+    {
+        Run("down 200 290", "frames 5");
+
+        Assert.Equal(1, Ticks());
+
+        Run("move 300 200", "frames 5", "up", "move 200 100", "frames 5");
+
+        Assert.Equal(2, Ticks());
+    }
+
+    [Fact]
+    public void PressOnNoHandStartsNoDrag()
+    {
+        Run("down 50 50", "move 300 200", "frames 20", "up");
+
+        Assert.Equal(0, Angle("Minute"), 2);
+        Assert.Equal(0, Angle("Hour"), 2);
+        Assert.Equal(0, MoveHandsOnMouseDown.TOTAL_ROTATION);
+        Assert.Equal(0, Ticks());
+    }
+
+    [Fact]
+    public void ReleaseEndsTheDragAndANewSceneResetsTheClock()
+    {
+        Run("down 200 290", "move 300 200", "up", "move 200 100", "frames 20");
+
+        Assert.Equal(-90, MoveHandsOnMouseDown.TOTAL_ROTATION);
+
+        ExampleHost.Build();
+
+        Assert.Equal(0, MoveHandsOnMouseDown.TOTAL_ROTATION);
+        Assert.Equal(0, MoveHandsOnMouseDown.angle);
+    }
+}
