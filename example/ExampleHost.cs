@@ -1,14 +1,24 @@
 using System;
 using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using com.unity3d.player;
 using UnityEngine;
 
 /// <summary>
-/// Plays Unity's part for the game's scripts: builds the clock scene in code, as the scene holds
-/// it, and runs frames from typed commands.
+/// Plays Unity's and Android's part for the game's scripts: builds the clock scene in code, as
+/// the scene holds it, starts the CMS plugin's stand-in, and runs frames and calls from typed
+/// commands.
 /// </summary>
 public static class ExampleHost
 {
-    const string Usage = "usage: down X Y | move X Y | up | frames N";
+    const string Usage = "usage: down X Y | move X Y | up | frames N | scene NAME | value OPTION FIELD VALUE"
+        + " | action NAME REWARD | noplugin | Method [ARG...] (of ZenvirixCMS)";
+
+    /// <summary>
+    /// The CMS plugin's stand-in, which the scene was started with.
+    /// </summary>
+    public static CmsPluginActivity plugin { get; private set; }
 
     public static void Main()
     {
@@ -21,9 +31,9 @@ public static class ExampleHost
     }
 
     /// <summary>
-    /// Loads a fresh scene "Main" and builds the clock in it. The clock's centre is at screen
-    /// 200,200; the hands pivot on it, the hour hand 60 long and in front of the minute hand,
-    /// which is 100 long.
+    /// Loads a fresh scene "Main" and builds the clock in it, and the CMS bridge unless one was
+    /// kept, then starts the plugin. The clock's centre is at screen 200,200; the hands pivot on
+    /// it, the hour hand 60 long and in front of the minute hand, which is 100 long.
     /// </summary>
     public static void Build()
     {
@@ -38,6 +48,13 @@ public static class ExampleHost
         GameObject clock = new GameObject("Clock");
         clock.transform.position = new Vector3(200, 200, 0);
         clock.AddComponent<MoveHandsOnMouseDown>();
+        if (ZenvirixCMS.Instance == null)
+        {
+            new GameObject("CMS").AddComponent<ZenvirixCMS>();
+        }
+        plugin = new CmsPluginActivity();
+        UnityPlayer.currentActivity = plugin;
+        plugin.onCreate();
     }
 
     static void AddHand(string name, float length, float depth)
@@ -75,10 +92,54 @@ public static class ExampleHost
             case "frames" when words.Length == 2 && int.TryParse(words[1], out frames):
                 RunFrames(UnityEngine.Input.mousePosition, UnityEngine.Input.GetMouseButton(0), frames);
                 break;
+            case "scene" when words.Length == 2:
+                Application.loadedLevelName = words[1];
+                break;
+            case "value" when words.Length == 4:
+                plugin.values[(words[1], words[2])] = words[3];
+                break;
+            case "action" when words.Length == 3:
+                plugin.actions[words[1]] = words[2];
+                break;
+            case "noplugin" when words.Length == 1:
+                UnityPlayer.currentActivity = null;
+                break;
             default:
-                Console.WriteLine(Usage);
+                if (words.Length == 0 || !CallZenvirixCMS(words[0], words.Skip(1).ToArray()))
+                {
+                    Console.WriteLine(Usage);
+                }
                 break;
         }
+    }
+
+    /// <summary>
+    /// Calls the method of ZenvirixCMS of that name, public (a button's call) or private (the
+    /// plugin's reply). An argument that reads as a whole number goes to an int parameter where
+    /// an overload takes one. False when no method fits.
+    /// </summary>
+    static bool CallZenvirixCMS(string name, string[] args)
+    {
+        MethodInfo method = typeof(ZenvirixCMS).GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+            .Where(m => m.Name == name && m.GetParameters().Length == args.Length && m.GetParameters()
+                .Select((p, i) => p.ParameterType == typeof(string) || p.ParameterType == typeof(int) && int.TryParse(args[i], out _))
+                .All(fits => fits))
+            .OrderByDescending(m => m.GetParameters().Count(p => p.ParameterType == typeof(int)))
+            .FirstOrDefault();
+        if (method == null)
+        {
+            return false;
+        }
+        try
+        {
+            method.Invoke(ZenvirixCMS.Instance, method.GetParameters()
+                .Select((p, i) => p.ParameterType == typeof(int) ? (object)int.Parse(args[i]) : args[i]).ToArray());
+        }
+        catch (TargetInvocationException e)
+        {
+            Console.WriteLine(e.InnerException.GetType().Name + ": " + e.InnerException.Message);
+        }
+        return true;
     }
 
     static void RunFrames(Vector3 pointer, bool leftButton, int frames)

@@ -354,7 +354,21 @@ public class ZenvirixCMS : MonoBehaviour
 
     public void RemoveADs()
     {
-               
+        statusText = "Kliknut je RemoveADs";
+        Logger(statusText);
+
+        try
+        {
+            using (var plugin = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+            using (var activity = plugin.GetStatic<AndroidJavaObject>("currentActivity"))
+            {
+                activity.Call("removeAds");
+            }
+        }
+        catch
+        {
+            Logger("Error Contacting Android!");
+        }
     }
 
 

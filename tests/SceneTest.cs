@@ -30,6 +30,16 @@ public abstract class SceneTest
         }
     }
 
+    /// <summary>
+    /// The lines logged since the last call.
+    /// </summary>
+    protected string[] TakeLog()
+    {
+        string[] lines = log.ToString().Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries);
+        log.GetStringBuilder().Clear();
+        return lines;
+    }
+
     protected static float Angle(string name)
     {
         return GameObject.Find(name).transform.localRotation.eulerAngles.z;
