@@ -458,6 +458,7 @@ public class ZenvirixCMS : MonoBehaviour
                 }
                 break;
         }
+        Logger(statusText);
     }
 
 	[Obsolete]
@@ -498,8 +499,8 @@ public class ZenvirixCMS : MonoBehaviour
     [Obsolete]
     public void ShowVideoAd(int ID)
     {
-		
-			}
+        ShowZenvirixCMSInterstial(ID);
+    }
 
     [Obsolete]
 	public void IsVideoReady(int ID)

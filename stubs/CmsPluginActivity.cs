@@ -52,6 +52,11 @@ public class CmsPluginActivity
         }
     }
 
+    public void showBanner()
+    {
+        showBanner("banner");
+    }
+
     public void hideBanner()
     {
         banner = null;
@@ -95,6 +100,29 @@ public class CmsPluginActivity
     {
         adsRemoved = true;
         hideBanner();
+    }
+
+    public void getValueFromServer(string optionId, string fieldId)
+    {
+        Reply("ReturnedValueFromServer", Value(optionId, fieldId) + "#" + optionId + "#" + fieldId);
+    }
+
+    public void isVideoReady(string id)
+    {
+        Reply("VideoADAlert", Status(id));
+    }
+
+    public void IsInterstitialReady(string id)
+    {
+        Reply("InterstitialStatus", Status(id) + "#" + id);
+    }
+
+    /// <summary>
+    /// Runs the action of that id, as startAction does.
+    /// </summary>
+    public void ShowZenvirixCMSInterstitial(string id)
+    {
+        startAction(id);
     }
 
     string Value(string option, string field)

@@ -4,6 +4,8 @@ using com.unity3d.player;
 using UnityEngine;
 using Xunit;
 
+#pragma warning disable CS0612 // the deprecated calls are tested too
+
 public class CmsTests : SceneTest
 {
     static ZenvirixCMS Cms
@@ -139,6 +141,33 @@ public class CmsTests : SceneTest
     }
 
     [Fact]
+    public void OldValueReadLogsTheServersValue()
+    {
+        Run("value 10 83 7");
+
+        Cms.SetOptionID(10);
+        Cms.SetFieldID(83);
+        Cms.GetValueFromServer();
+
+        Assert.StartsWith("Procitana vrednost 1 sa servera je: 7 ", TakeLog().Last());
+    }
+
+    [Fact]
+    public void VideoAndInterstitialAreReadyOnlyWhenTheServerHasTheirId()
+    {
+        Run("action 3 15");
+        TakeLog();
+
+        Cms.IsVideoReady(3);
+        Cms.IsVideoReady(4);
+        Cms.IsInterstitialReady(3);
+        Cms.IsInterstitialReady(4);
+        Cms.ShowVideoAd(3);
+
+        Assert.Equal(new[] { "VIDEO IS READY", "Video nije dostupan", "Interstitial sa ID-jem: 3 je dostupan", "Interstitial sa ID-jem: 4 nije dostupan", "TurnOffUserInteraction", "Reward finnished Nagrade : 15", "TurnOnUserInteraction" }, TakeLog());
+    }
+
+    [Fact]
     public void EveryCallLogsAnErrorWhenNoPluginIsReachable()
     {
         Run("noplugin");
@@ -151,7 +180,13 @@ public class CmsTests : SceneTest
         Cms.IsActionLoaded("showPopUp");
         Cms.GetValueFromServer("monetize", "dailyReward");
         Cms.RemoveADs();
+        Cms.ShowBanner(1);
+        Cms.GetValueFromServer();
+        Cms.GetValueFromServerWithValues(10, 83);
+        Cms.IsVideoReady(3);
+        Cms.IsInterstitialReady(3);
+        Cms.ShowVideoAd(3);
 
-        Assert.Equal(7, TakeLog().Count(line => line == "Error Contacting Android!"));
+        Assert.Equal(13, TakeLog().Count(line => line == "Error Contacting Android!"));
     }
 }
