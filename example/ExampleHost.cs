@@ -154,10 +154,21 @@ public static class ExampleHost
             Round(Angle("Hour")), Round(Angle("Minute")), Round(Angle("BackgroundProzor")),
             Round(GameObject.Find("Sun").transform.localPosition.y), Round(GameObject.Find("Moon").transform.localPosition.y),
             Round(MoveHandsOnMouseDown.TOTAL_ROTATION), Round(MoveHandsOnMouseDown.fullRotations),
-            GameObject.Find("GeneralManager").GetComponent<AudioSource>().timesPlayed));
+            Ticks()));
     }
 
-    static float Angle(string name)
+    /// <summary>
+    /// How many times the clock's tick has played.
+    /// </summary>
+    public static int Ticks()
+    {
+        return GameObject.Find("GeneralManager").GetComponent<AudioSource>().timesPlayed;
+    }
+
+    /// <summary>
+    /// The z angle of the named object.
+    /// </summary>
+    public static float Angle(string name)
     {
         return GameObject.Find(name).transform.localRotation.eulerAngles.z;
     }

@@ -96,7 +96,7 @@ namespace UnityEngine
         {
             hitInfo = new RaycastHit();
             float nearest = float.PositiveInfinity;
-            foreach (BoxCollider box in GameObject.live.SelectMany(g => g.components).OfType<BoxCollider>())
+            foreach (BoxCollider box in GameObject.LiveComponents().OfType<BoxCollider>())
             {
                 float distance = box.Distance(ray);
                 if (distance <= maxDistance && distance < nearest)

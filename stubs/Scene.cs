@@ -25,7 +25,7 @@ namespace UnityEngine
         /// </summary>
         public static Object FindObjectOfType(Type type)
         {
-            return GameObject.live.SelectMany(g => g.components).FirstOrDefault(type.IsInstanceOfType);
+            return GameObject.LiveComponents().FirstOrDefault(type.IsInstanceOfType);
         }
 
         /// <summary>
@@ -80,6 +80,14 @@ namespace UnityEngine
         internal override bool destroyed
         {
             get { return !live.Contains(this); }
+        }
+
+        /// <summary>
+        /// The components of every live GameObject, as they are now.
+        /// </summary>
+        internal static Component[] LiveComponents()
+        {
+            return live.SelectMany(g => g.components).ToArray();
         }
 
         /// <summary>
@@ -265,7 +273,7 @@ namespace UnityEngine
         /// </summary>
         public static void RunFrame()
         {
-            foreach (Component component in GameObject.live.ToArray().SelectMany(g => g.components.ToArray()))
+            foreach (Component component in GameObject.LiveComponents())
             {
                 if (component is MonoBehaviour)
                 {

@@ -8,8 +8,8 @@ public class ClockTests : SceneTest
     {
         Run("down 200 290", "move 300 200", "frames 20", "up");
 
-        Assert.Equal(270, Angle("Minute"), 2);
-        Assert.Equal(352.5, Angle("Hour"), 2);
+        Assert.Equal(270, ExampleHost.Angle("Minute"), 2);
+        Assert.Equal(352.5, ExampleHost.Angle("Hour"), 2);
         Assert.Equal(-90, MoveHandsOnMouseDown.TOTAL_ROTATION);
     }
 
@@ -20,7 +20,7 @@ public class ClockTests : SceneTest
 
         Assert.Equal(-1, MoveHandsOnMouseDown.fullRotations);
         Assert.Equal(-360, MoveHandsOnMouseDown.TOTAL_ROTATION);
-        Assert.Equal(330, Angle("Hour"), 2);
+        Assert.Equal(330, ExampleHost.Angle("Hour"), 2);
 
         Run("move 100 200", "up");
 
@@ -33,8 +33,8 @@ public class ClockTests : SceneTest
     {
         Run("down 200 250", "move 300 200", "frames 20");
 
-        Assert.Equal(270, Angle("Hour"), 2);
-        Assert.Equal(0, Angle("Minute"), 2);
+        Assert.Equal(270, ExampleHost.Angle("Hour"), 2);
+        Assert.Equal(0, ExampleHost.Angle("Minute"), 2);
         Assert.Equal(-1080, MoveHandsOnMouseDown.TOTAL_ROTATION);
 
         Run("move 200 300", "frames 20");
@@ -43,7 +43,7 @@ public class ClockTests : SceneTest
 
         Run("move 150 287", "frames 10", "up");
 
-        Assert.Equal(30, Angle("Hour"), 2);
+        Assert.Equal(30, ExampleHost.Angle("Hour"), 2);
         Assert.Equal(360, MoveHandsOnMouseDown.TOTAL_ROTATION);
     }
 
@@ -58,14 +58,14 @@ public class ClockTests : SceneTest
         Run("move 300 200", "frames 20", "move 200 100", "frames 60");
 
         Assert.Equal(-2160, MoveHandsOnMouseDown.TOTAL_ROTATION);
-        Assert.Equal(90, Angle("BackgroundProzor"), 2);
+        Assert.Equal(90, ExampleHost.Angle("BackgroundProzor"), 2);
         Assert.Equal(0, Height("Sun"), 1);
         Assert.Equal(0, Height("Moon"), 1);
 
         Run("move 100 200", "frames 20", "move 200 300", "frames 60", "up");
 
         Assert.Equal(-4320, MoveHandsOnMouseDown.TOTAL_ROTATION);
-        Assert.Equal(180, Angle("BackgroundProzor"), 2);
+        Assert.Equal(180, ExampleHost.Angle("BackgroundProzor"), 2);
         Assert.Equal(-MoveHandsOnMouseDown.pos1, Height("Sun"), 1);
         Assert.Equal(MoveHandsOnMouseDown.pos1, Height("Moon"), 1);
     }
@@ -75,11 +75,11 @@ public class ClockTests : SceneTest
     {
         Run("down 200 290", "frames 5");
 
-        Assert.Equal(1, Ticks());
+        Assert.Equal(1, ExampleHost.Ticks());
 
         Run("move 300 200", "frames 5", "up", "move 200 100", "frames 5");
 
-        Assert.Equal(2, Ticks());
+        Assert.Equal(2, ExampleHost.Ticks());
     }
 
     [Fact]
@@ -87,10 +87,10 @@ public class ClockTests : SceneTest
     {
         Run("down 50 50", "move 300 200", "frames 20", "up");
 
-        Assert.Equal(0, Angle("Minute"), 2);
-        Assert.Equal(0, Angle("Hour"), 2);
+        Assert.Equal(0, ExampleHost.Angle("Minute"), 2);
+        Assert.Equal(0, ExampleHost.Angle("Hour"), 2);
         Assert.Equal(0, MoveHandsOnMouseDown.TOTAL_ROTATION);
-        Assert.Equal(0, Ticks());
+        Assert.Equal(0, ExampleHost.Ticks());
     }
 
     [Fact]

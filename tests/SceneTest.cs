@@ -40,18 +40,8 @@ public abstract class SceneTest
         return lines;
     }
 
-    protected static float Angle(string name)
-    {
-        return GameObject.Find(name).transform.localRotation.eulerAngles.z;
-    }
-
     protected static float Height(string name)
     {
         return GameObject.Find(name).transform.localPosition.y;
-    }
-
-    protected static int Ticks()
-    {
-        return GameObject.Find("GeneralManager").GetComponent<AudioSource>().timesPlayed;
     }
 }
