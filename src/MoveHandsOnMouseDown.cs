@@ -247,6 +247,9 @@ public class MoveHandsOnMouseDown : MonoBehaviour
                 {
                     angleHour -= 360;
                 }
+                // The minute hand goes to this angle within its lap, so a minute-hand drag that
+                // follows checks its crossing of 12 against it.
+                lastAngle = (angleHour % 30.0f) * 12.0f;
 
                 float pomocnaKutija1, pomocnaKutija2, pomocnaKutija3, pomocnaKutija4;
 

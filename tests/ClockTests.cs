@@ -45,6 +45,11 @@ public class ClockTests : SceneTest
 
         Assert.Equal(30, ExampleHost.Angle("Hour"), 2);
         Assert.Equal(360, MoveHandsOnMouseDown.TOTAL_ROTATION);
+
+        // 10:48, then a press on the minute hand where it stands counts no lap.
+        Run("down 180 235", "move 171 240", "frames 10", "up", "down 124 225", "up");
+
+        Assert.Equal(432, MoveHandsOnMouseDown.TOTAL_ROTATION);
     }
 
     [Fact]
