@@ -251,8 +251,6 @@ public class MoveHandsOnMouseDown : MonoBehaviour
                 // follows checks its crossing of 12 against it.
                 lastAngle = (angleHour % 30.0f) * 12.0f;
 
-                float pomocnaKutija1, pomocnaKutija2, pomocnaKutija3, pomocnaKutija4;
-
                 // A change in the hour reading between frames moves fullRotations by one lap. The
                 // case of crossing between 11 and 0 is handled on its own. The flag ft skips this
                 // step on the first frame after a minute-hand drag.
@@ -262,30 +260,26 @@ public class MoveHandsOnMouseDown : MonoBehaviour
                     // The % operator keeps the sign of angleHour, so this is the minute offset
                     // inside the current hour. For example, -45 % 30 = -15, and -15 * 12 = -180,
                     // which is half past.
-                    pomocnaKutija1 = ((angleHour % 30.0f) * 12.0f);
-                    TOTAL_ROTATION = (360.0f * fullRotations) + pomocnaKutija1;
+                    TOTAL_ROTATION = (360.0f * fullRotations) + (angleHour % 30.0f) * 12.0f;
                 }
 
                 else if (mhelp == 0 && mhelpLast == 11 && !ft)
                 {
                     fullRotations -= 1.0f;
-                    pomocnaKutija2 = ((angleHour % 30.0f) * 12.0f);
-                    TOTAL_ROTATION = (360.0f * fullRotations) + pomocnaKutija2;
+                    TOTAL_ROTATION = (360.0f * fullRotations) + (angleHour % 30.0f) * 12.0f;
                 }
 
                 else if (mhelp - mhelpLast > 0 && !ft)
                 {
                     fullRotations -= 1.0f;
-                    pomocnaKutija3 = ((angleHour % 30.0f) * 12.0f);
-                    TOTAL_ROTATION = (360.0f * fullRotations) + pomocnaKutija3;
+                    TOTAL_ROTATION = (360.0f * fullRotations) + (angleHour % 30.0f) * 12.0f;
 
                 }
 
                 else if (mhelp - mhelpLast < 0 && !ft)
                 {
                     fullRotations += 1.0f;
-                    pomocnaKutija4 = ((angleHour % 30.0f) * 12.0f);
-                    TOTAL_ROTATION = (360.0f * fullRotations) + pomocnaKutija4;
+                    TOTAL_ROTATION = (360.0f * fullRotations) + (angleHour % 30.0f) * 12.0f;
                 }
 
 
