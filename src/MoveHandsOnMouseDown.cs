@@ -34,8 +34,8 @@ public class MoveHandsOnMouseDown : MonoBehaviour
 
     public static float hourHelpAngle;
 
-    float mhelp = 0;
-    float mhelpLast;
+    float hourReading = 0;
+    float lastHourReading;
     bool ft = false;
 
     float minuteHelpAngle;
@@ -86,10 +86,10 @@ public class MoveHandsOnMouseDown : MonoBehaviour
         oblaci = GameObject.Find("BackgroundProzor");
         Sun = GameObject.Find("Sun");
         Moon = GameObject.Find("Moon");
-        // mhelp and mhelpLast hold hour numbers while the hour hand is dragged. Here they are only
-        // seeded from the minute hand's rotation.
-        mhelp = handMinute.transform.localRotation.eulerAngles.z;
-        mhelpLast = handMinute.transform.localRotation.eulerAngles.z;
+        // hourReading and lastHourReading hold hour numbers while the hour hand is dragged. Here
+        // they are only seeded from the minute hand's rotation.
+        hourReading = handMinute.transform.localRotation.eulerAngles.z;
+        lastHourReading = handMinute.transform.localRotation.eulerAngles.z;
         ft = false;
 
         TOTAL_ROTATION = 0.0f;
@@ -170,60 +170,60 @@ public class MoveHandsOnMouseDown : MonoBehaviour
                 MouseMove();
                 // This converts the hour hand's z rotation into the hour it points at. For
                 // example, z = 270 gives (360 - 270) / 30 = 3.
-                mhelp = (360.0f - (handHour.transform.localRotation.eulerAngles.z)) / 30.0f;
+                hourReading = (360.0f - (handHour.transform.localRotation.eulerAngles.z)) / 30.0f;
                 // A reading within 0.1 of a whole hour is snapped to that hour. Any other reading
                 // is floored to the hour just passed.
-                if (mhelp == 12)
+                if (hourReading == 12)
                 {
-                    mhelp = 0;
+                    hourReading = 0;
                 }
-                else if (mhelp > 0.9 && mhelp < 1.1)
+                else if (hourReading > 0.9 && hourReading < 1.1)
                 {
-                    mhelp = 1;
+                    hourReading = 1;
                 }
-                else if (mhelp > 1.9 && mhelp < 2.1)
+                else if (hourReading > 1.9 && hourReading < 2.1)
                 {
-                    mhelp = 2;
+                    hourReading = 2;
                 }
-                else if (mhelp > 2.9 && mhelp < 3.1)
+                else if (hourReading > 2.9 && hourReading < 3.1)
                 {
-                    mhelp = 3;
+                    hourReading = 3;
                 }
-                else if (mhelp > 3.9 && mhelp < 4.1)
+                else if (hourReading > 3.9 && hourReading < 4.1)
                 {
-                    mhelp = 4;
+                    hourReading = 4;
                 }
-                else if (mhelp > 4.9 && mhelp < 5.1)
+                else if (hourReading > 4.9 && hourReading < 5.1)
                 {
-                    mhelp = 5;
+                    hourReading = 5;
                 }
-                else if (mhelp > 5.9 && mhelp < 6.1)
+                else if (hourReading > 5.9 && hourReading < 6.1)
                 {
-                    mhelp = 6;
+                    hourReading = 6;
                 }
-                else if (mhelp > 6.9 && mhelp < 7.1)
+                else if (hourReading > 6.9 && hourReading < 7.1)
                 {
-                    mhelp = 7;
+                    hourReading = 7;
                 }
-                else if (mhelp > 7.9 && mhelp < 8.1)
+                else if (hourReading > 7.9 && hourReading < 8.1)
                 {
-                    mhelp = 8;
+                    hourReading = 8;
                 }
-                else if (mhelp > 8.9 && mhelp < 9.1)
+                else if (hourReading > 8.9 && hourReading < 9.1)
                 {
-                    mhelp = 9;
+                    hourReading = 9;
                 }
-                else if (mhelp > 9.9 && mhelp < 10.1)
+                else if (hourReading > 9.9 && hourReading < 10.1)
                 {
-                    mhelp = 10;
+                    hourReading = 10;
                 }
-                else if (mhelp > 10.9 && mhelp < 11.1)
+                else if (hourReading > 10.9 && hourReading < 11.1)
                 {
-                    mhelp = 11;
+                    hourReading = 11;
                 }
                 else
                 {
-                    mhelp = Mathf.Floor((360.0f - (handHour.transform.localRotation.eulerAngles.z)) / 30.0f);
+                    hourReading = Mathf.Floor((360.0f - (handHour.transform.localRotation.eulerAngles.z)) / 30.0f);
                 }
 
 
@@ -254,7 +254,7 @@ public class MoveHandsOnMouseDown : MonoBehaviour
                 // A change in the hour reading between frames moves fullRotations by one lap. The
                 // case of crossing between 11 and 0 is handled on its own. The flag ft skips this
                 // step on the first frame after a minute-hand drag.
-                if (mhelp == 11 && mhelpLast == 0 && !ft)
+                if (hourReading == 11 && lastHourReading == 0 && !ft)
                 {
                     fullRotations += 1.0f;
                     // The % operator keeps the sign of angleHour, so this is the minute offset
@@ -263,20 +263,20 @@ public class MoveHandsOnMouseDown : MonoBehaviour
                     TOTAL_ROTATION = (360.0f * fullRotations) + (angleHour % 30.0f) * 12.0f;
                 }
 
-                else if (mhelp == 0 && mhelpLast == 11 && !ft)
+                else if (hourReading == 0 && lastHourReading == 11 && !ft)
                 {
                     fullRotations -= 1.0f;
                     TOTAL_ROTATION = (360.0f * fullRotations) + (angleHour % 30.0f) * 12.0f;
                 }
 
-                else if (mhelp - mhelpLast > 0 && !ft)
+                else if (hourReading - lastHourReading > 0 && !ft)
                 {
                     fullRotations -= 1.0f;
                     TOTAL_ROTATION = (360.0f * fullRotations) + (angleHour % 30.0f) * 12.0f;
 
                 }
 
-                else if (mhelp - mhelpLast < 0 && !ft)
+                else if (hourReading - lastHourReading < 0 && !ft)
                 {
                     fullRotations += 1.0f;
                     TOTAL_ROTATION = (360.0f * fullRotations) + (angleHour % 30.0f) * 12.0f;
@@ -311,7 +311,7 @@ public class MoveHandsOnMouseDown : MonoBehaviour
 
                 // Must be stored after the lap check above, so that the next frame compares
                 // against this frame's hour.
-                mhelpLast = mhelp;
+                lastHourReading = hourReading;
 
 
                 float rotationZComp;
