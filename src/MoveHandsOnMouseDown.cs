@@ -36,7 +36,7 @@ public class MoveHandsOnMouseDown : MonoBehaviour
 
     float hourReading = 0;
     float lastHourReading;
-    bool ft = false;
+    bool minuteHandMoved = false;
 
     float minuteHelpAngle;
 
@@ -90,7 +90,7 @@ public class MoveHandsOnMouseDown : MonoBehaviour
         // they are only seeded from the minute hand's rotation.
         hourReading = handMinute.transform.localRotation.eulerAngles.z;
         lastHourReading = handMinute.transform.localRotation.eulerAngles.z;
-        ft = false;
+        minuteHandMoved = false;
 
         TOTAL_ROTATION = 0.0f;
         angle = 0;
@@ -252,9 +252,9 @@ public class MoveHandsOnMouseDown : MonoBehaviour
                 lastAngle = (angleHour % 30.0f) * 12.0f;
 
                 // A change in the hour reading between frames moves fullRotations by one lap. The
-                // case of crossing between 11 and 0 is handled on its own. The flag ft skips this
-                // step on the first frame after a minute-hand drag.
-                if (hourReading == 11 && lastHourReading == 0 && !ft)
+                // case of crossing between 11 and 0 is handled on its own. The flag minuteHandMoved
+                // skips this step on the first frame after a minute-hand drag.
+                if (hourReading == 11 && lastHourReading == 0 && !minuteHandMoved)
                 {
                     fullRotations += 1.0f;
                     // The % operator keeps the sign of angleHour, so this is the minute offset
@@ -263,20 +263,20 @@ public class MoveHandsOnMouseDown : MonoBehaviour
                     TOTAL_ROTATION = (360.0f * fullRotations) + (angleHour % 30.0f) * 12.0f;
                 }
 
-                else if (hourReading == 0 && lastHourReading == 11 && !ft)
+                else if (hourReading == 0 && lastHourReading == 11 && !minuteHandMoved)
                 {
                     fullRotations -= 1.0f;
                     TOTAL_ROTATION = (360.0f * fullRotations) + (angleHour % 30.0f) * 12.0f;
                 }
 
-                else if (hourReading - lastHourReading > 0 && !ft)
+                else if (hourReading - lastHourReading > 0 && !minuteHandMoved)
                 {
                     fullRotations -= 1.0f;
                     TOTAL_ROTATION = (360.0f * fullRotations) + (angleHour % 30.0f) * 12.0f;
 
                 }
 
-                else if (hourReading - lastHourReading < 0 && !ft)
+                else if (hourReading - lastHourReading < 0 && !minuteHandMoved)
                 {
                     fullRotations += 1.0f;
                     TOTAL_ROTATION = (360.0f * fullRotations) + (angleHour % 30.0f) * 12.0f;
@@ -288,7 +288,7 @@ public class MoveHandsOnMouseDown : MonoBehaviour
 
 
 
-                ft = false;
+                minuteHandMoved = false;
 
 
                 Quaternion rotGoalHour = Quaternion.AngleAxis(angleHour, Vector3.forward);
@@ -368,7 +368,7 @@ public class MoveHandsOnMouseDown : MonoBehaviour
                 MouseMove();
                 // Marks that the minute hand moved. The next hour-hand frame then skips its lap
                 // counting.
-                ft = true;
+                minuteHandMoved = true;
 
 
 
