@@ -10,7 +10,7 @@ public class MoveHandsOnMouseDown : MonoBehaviour
 {
 
     bool test = false;
-    bool dragg = false;
+    bool dragging = false;
     bool hourHandDragging = false;
     bool minuteHandDragging = false;
     bool hourFirstTime = false;
@@ -76,7 +76,7 @@ public class MoveHandsOnMouseDown : MonoBehaviour
     /// </summary>
     void Awake()
     {
-        dragg = false;
+        dragging = false;
         hourHandDragging = false;
         minuteHandDragging = false;
         movingHand = string.Empty;
@@ -113,12 +113,12 @@ public class MoveHandsOnMouseDown : MonoBehaviour
     {
 
 
-        Ray a = GameObject.Find("Main Camera").GetComponent<Camera>().ScreenPointToRay(v + Vector3.forward * 10);
+        Ray ray = GameObject.Find("Main Camera").GetComponent<Camera>().ScreenPointToRay(v + Vector3.forward * 10);
 
 
 
         RaycastHit result;
-        if (Physics.Raycast(a, out result, 500))
+        if (Physics.Raycast(ray, out result, 500))
         {
             return result.transform.name;
         }
@@ -138,14 +138,14 @@ public class MoveHandsOnMouseDown : MonoBehaviour
             {
                 hourHandDragging = true;
                 minuteHandDragging = false;
-                dragg = true;
+                dragging = true;
             }
             else if (RaycastFunct(Input.mousePosition) == handMinute.name)
             {
                 test = false;
                 minuteHandDragging = true;
                 hourHandDragging = false;
-                dragg = true;
+                dragging = true;
             }
         }
 
@@ -157,7 +157,7 @@ public class MoveHandsOnMouseDown : MonoBehaviour
             minuteHandDragging = false;
             hourHandDragging = false;
 
-            dragg = false;
+            dragging = false;
 
 
         }
