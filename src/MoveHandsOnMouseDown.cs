@@ -247,8 +247,11 @@ public class MoveHandsOnMouseDown : MonoBehaviour
                 {
                     angleHour -= 360;
                 }
-                // The minute hand goes to this angle within its lap, so a minute-hand drag that
-                // follows checks its crossing of 12 against it.
+                // The % operator keeps the sign of angleHour, so this is the minute offset
+                // inside the current hour. For example, -45 % 30 = -15, and -15 * 12 = -180,
+                // which is half past. The minute hand goes to this angle within its lap, so the
+                // lap branches below add it to the total, and a minute-hand drag that follows
+                // checks its crossing of 12 against it.
                 lastAngle = (angleHour % 30.0f) * 12.0f;
 
                 // A change in the hour reading between frames moves fullRotations by one lap. The
@@ -257,29 +260,26 @@ public class MoveHandsOnMouseDown : MonoBehaviour
                 if (hourReading == 11 && lastHourReading == 0 && !minuteHandMoved)
                 {
                     fullRotations += 1.0f;
-                    // The % operator keeps the sign of angleHour, so this is the minute offset
-                    // inside the current hour. For example, -45 % 30 = -15, and -15 * 12 = -180,
-                    // which is half past.
-                    TOTAL_ROTATION = (360.0f * fullRotations) + (angleHour % 30.0f) * 12.0f;
+                    TOTAL_ROTATION = (360.0f * fullRotations) + lastAngle;
                 }
 
                 else if (hourReading == 0 && lastHourReading == 11 && !minuteHandMoved)
                 {
                     fullRotations -= 1.0f;
-                    TOTAL_ROTATION = (360.0f * fullRotations) + (angleHour % 30.0f) * 12.0f;
+                    TOTAL_ROTATION = (360.0f * fullRotations) + lastAngle;
                 }
 
                 else if (hourReading - lastHourReading > 0 && !minuteHandMoved)
                 {
                     fullRotations -= 1.0f;
-                    TOTAL_ROTATION = (360.0f * fullRotations) + (angleHour % 30.0f) * 12.0f;
+                    TOTAL_ROTATION = (360.0f * fullRotations) + lastAngle;
 
                 }
 
                 else if (hourReading - lastHourReading < 0 && !minuteHandMoved)
                 {
                     fullRotations += 1.0f;
-                    TOTAL_ROTATION = (360.0f * fullRotations) + (angleHour % 30.0f) * 12.0f;
+                    TOTAL_ROTATION = (360.0f * fullRotations) + lastAngle;
                 }
 
 
